@@ -1,4 +1,3 @@
-using Complete;
 using MyLib;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +15,7 @@ public class AgentAliveEngager : AgentBaseInfluence
 public class AgentBaseInfluence : BaseInfluenceScript
 {
     public NavMeshAgent m_agent;
+    public GameObject m_target;
     public Brain thisBrain;
     public void Start()
     {
@@ -30,7 +30,7 @@ public class AgentBaseInfluence : BaseInfluenceScript
         {
             // Moves toward the target until Brain reports it within the given distance, then
             // zeroes velocity and halts.
-            if (Brain.isEngageCompleted(m_agent, m_target.transform.position, _distance) == false)
+            if (MyLib.Brain.isEngageCompleted(m_agent, m_target.transform.position, _distance) == false)
             {
                 m_agent.SetDestination(m_target.transform.position);
                 m_agent.isStopped = false;
@@ -45,7 +45,7 @@ public class AgentBaseInfluence : BaseInfluenceScript
     #region Engage Function
     public bool f_EngagePosition(float _distance, Vector3 _pos)
     {
-        if (Brain.isEngageCompleted(m_agent, _pos, _distance) == false)
+        if (MyLib.Brain.isEngageCompleted(m_agent, _pos, _distance) == false)
         {
             m_agent.SetDestination(_pos);
             m_agent.isStopped = false;
@@ -64,7 +64,7 @@ public class AgentBaseInfluence : BaseInfluenceScript
     }
     public bool f_isEngagePosition(float _distance, Vector3 _pos)
     {
-        if (Brain.isEngageCompleted(m_agent, _pos, _distance) == false)
+        if (MyLib.Brain.isEngageCompleted(m_agent, _pos, _distance) == false)
         {
             return false;
         }
@@ -288,6 +288,7 @@ public class MoveFromEntities : BaseInfluenceScript
     public Rigidbody rb;
     public Transform[] core_transform;
     public Vector3 direction;
+    public GameObject currentTarget;
     public float distanceFloor;
     public float jumpPower;
     private Brain thisBrain;
@@ -398,6 +399,7 @@ public class MoveToCorps : BaseInfluenceScript
     public Rigidbody rb;
     public Transform[] core_transform;
     public Vector3 direction;
+    public GameObject currentTarget;
     public float movementSpeed;
     public float distanceFloor;
     private Brain thisBrain;
@@ -466,6 +468,7 @@ public class MoveToEntities : BaseInfluenceScript
     public Rigidbody rb;
     public Transform[] core_transform;
     public Vector3 direction;
+    public GameObject currentTarget;
     public float distanceFloor;
     private Brain thisBrain;
     float findDelay;

@@ -126,6 +126,13 @@ public class CharacterStats : NetworkBehaviour {
         isDirty = false;
     }
 
+    // UNET's generated caller; on the host the TargetRpc runs at once.
+    public void CallTargetInitAsDefault(NetworkConnection target, float hp, float mp, float st, bool isMagicShieldActive,
+        float hpm, float mpm, float stm)
+    {
+        TargetInitAsDefault(target, hp, mp, st, isMagicShieldActive, hpm, mpm, stm);
+    }
+
 	// Update is called once per frame
 	void FixedUpdate () {
         if(isServer == true)
@@ -216,5 +223,11 @@ public class CharacterStats : NetworkBehaviour {
     public void CmdAddSt(float value)
     {
         m_st = Mathf.Clamp(m_st + value, 0.0f, m_maxSt);
+    }
+
+    // UNET's generated caller; on the host the command runs at once.
+    public void CallCmdAddSt(float value)
+    {
+        CmdAddSt(value);
     }
 }

@@ -93,5 +93,9 @@ public partial class PlayerUI : MonoBehaviour
 
     public void ProcessData(GameObject data)
     {
+        CharacterStats stats = data.GetComponent<CharacterStats>();
+        // Units of this player's alliance go to the left table, the others to the right.
+        bool isLeft = stats.m_alliance == m_se.GetComponent<CharacterStats>().m_alliance;
+        bb.AddRecordColumns(data.name, new List<int> { stats.m_score, stats.m_kills, stats.m_deaths }, isLeft);
     }
 }

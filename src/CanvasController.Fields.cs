@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class CanvasController : MonoBehaviour
+{
+    public Color m_preferedColor;
+}

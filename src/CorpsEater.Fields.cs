@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public partial class CorpsEater : MonoBehaviour
+{
+    public GameObject currentTarget;
+}

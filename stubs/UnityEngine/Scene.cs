@@ -1,0 +1,128 @@
+// Stand-in for Unity's scene management (UnityEngine.SceneManagement), UnityAction (UnityEngine.Events) and NavMeshAgent (UnityEngine.AI): state only.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1
+    }
+
+    public struct Scene
+    {
+        private readonly int m_buildIndex;
+
+        internal Scene(int buildIndex)
+        {
+            m_buildIndex = buildIndex;
+        }
+
+        public int buildIndex
+        {
+            get { return m_buildIndex; }
+        }
+
+        public string name
+        {
+            get { return "Scene" + m_buildIndex; }
+        }
+    }
+
+    /// <summary>
+    /// Knows which build index is active and tells sceneLoaded listeners when another is loaded.
+    /// Loading destroys and builds nothing: the host builds every scene's objects itself.
+    /// </summary>
+    public static class SceneManager
+    {
+        private static Scene s_activeScene = new Scene(0);
+
+        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene()
+        {
+            return s_activeScene;
+        }
+
+        /// <summary>
+        /// Makes the scene active and raises sceneLoaded(scene, Single) at once (Unity does it on
+        /// the next frame). An exception from a listener is logged and the others still run.
+        /// </summary>
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            s_activeScene = new Scene(sceneBuildIndex);
+            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> handlers = sceneLoaded;
+            if (handlers == null)
+            {
+                return;
+            }
+            foreach (Delegate handler in handlers.GetInvocationList())
+            {
+                try
+                {
+                    ((UnityEngine.Events.UnityAction<Scene, LoadSceneMode>)handler)(s_activeScene, LoadSceneMode.Single);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogError(e);
+                }
+            }
+        }
+
+        /// <summary>No listeners, scene 0 active (for Host.Reset).</summary>
+        internal static void Reset()
+        {
+            sceneLoaded = null;
+            s_activeScene = new Scene(0);
+        }
+    }
+}
+
+namespace UnityEngine.AI
+{
+    /// <summary>Keeps destination, stop state and velocity; finds no paths and moves nothing.</summary>
+    public class NavMeshAgent : Behaviour
+    {
+        private Vector3 m_destination;
+        private bool m_isStopped;
+        private Vector3 m_velocity;
+        private bool m_isOnNavMesh = true;
+
+        public Vector3 destination
+        {
+            get { return m_destination; }
+            set { m_destination = value; }
+        }
+
+        public bool SetDestination(Vector3 target)
+        {
+            m_destination = target;
+            return true;
+        }
+
+        public bool isStopped
+        {
+            get { return m_isStopped; }
+            set { m_isStopped = value; }
+        }
+
+        public Vector3 velocity
+        {
+            get { return m_velocity; }
+            set { m_velocity = value; }
+        }
+
+        /// <summary>Settable by the host; true by default.</summary>
+        public bool isOnNavMesh
+        {
+            get { return m_isOnNavMesh; }
+            set { m_isOnNavMesh = value; }
+        }
+    }
+}
