@@ -8,7 +8,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string scene = args.Length > 0 ? args[0] : "arena";
-        Random.InitState(1);
+        UnityEngine.Random.InitState(1);
         switch (scene)
         {
             case "arena": ArenaScene.Run(); break;

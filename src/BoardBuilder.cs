@@ -114,7 +114,7 @@ public partial class BoardBuilder : MonoBehaviour
         for (int i = 0; i < count - 1; i++)
         {
             GameObject tempImg = Instantiate(m_image, leftList[i + 1].transform);
-            tempImg.GetComponentInChildren<Image>().sprite = m_images[i];
+            tempImg.GetComponentInChildren<Image>(true).sprite = m_images[i];
         }
 
         return leftList;

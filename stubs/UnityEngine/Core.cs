@@ -31,9 +31,10 @@ namespace UnityEngine
             return name + " (" + GetType().FullName + ")";
         }
 
+        // A component made with `new`, on no GameObject, has no engine object: it counts as null.
         static bool IsNull(Object o)
         {
-            return ReferenceEquals(o, null) || o.m_destroyed;
+            return ReferenceEquals(o, null) || o.m_destroyed || (o is Component c && c.m_gameObject == null);
         }
 
         public static implicit operator bool(Object o)
