@@ -72,11 +72,6 @@ namespace UnityEngine
             return s_buttons[button] && !s_previousButtons[button];
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return !s_buttons[button] && s_previousButtons[button];
-        }
-
         public static float GetAxis(string axisName)
         {
             return s_axes.TryGetValue(axisName, out float value) ? value : 0f;
@@ -108,7 +103,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }

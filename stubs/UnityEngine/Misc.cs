@@ -62,11 +62,6 @@ namespace UnityEngine
     {
         public static event LogCallback logMessageReceived;
 
-        public static bool isPlaying
-        {
-            get { return true; }
-        }
-
         /// <summary>
         /// A folder of its own under the system's temp folder, outside any repository.
         /// </summary>
@@ -144,12 +139,6 @@ namespace UnityEngine
         public RequireComponent(Type requiredComponent)
         {
             m_Type0 = requiredComponent;
-        }
-
-        public RequireComponent(Type requiredComponent, Type requiredComponent2)
-        {
-            m_Type0 = requiredComponent;
-            m_Type1 = requiredComponent2;
         }
     }
 }

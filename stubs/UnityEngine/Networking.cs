@@ -27,18 +27,9 @@ namespace UnityEngine.Networking
     {
         public int connectionId = -1;
 
-        public NetworkConnection()
-        {
-        }
-
         public NetworkConnection(int connectionId)
         {
             this.connectionId = connectionId;
-        }
-
-        public override string ToString()
-        {
-            return "connectionId: " + connectionId;
         }
     }
 
@@ -60,16 +51,6 @@ namespace UnityEngine.Networking
 
         /// <summary>The connection of the client that owns this object (the host's local one for its player). Set by StartHost, or by the host program.</summary>
         public NetworkConnection connectionToClient { get; set; }
-
-        public bool isServer
-        {
-            get { return NetworkServer.active; }
-        }
-
-        public bool isClient
-        {
-            get { return NetworkClient.active; }
-        }
     }
 
     /// <summary>Base class of networked scripts.</summary>
@@ -78,11 +59,6 @@ namespace UnityEngine.Networking
         public bool isServer
         {
             get { return NetworkServer.active; }
-        }
-
-        public bool isClient
-        {
-            get { return NetworkClient.active; }
         }
 
         public bool isLocalPlayer
@@ -254,11 +230,6 @@ namespace UnityEngine.Networking
             get { return m_client; }
         }
 
-        public bool isNetworkActive
-        {
-            get { return NetworkServer.active || NetworkClient.active; }
-        }
-
         // The first manager becomes the singleton and survives scene loads; a later one is a duplicate and is destroyed.
         private void Awake()
         {
@@ -337,18 +308,6 @@ namespace UnityEngine.Networking
             m_client = null;
             s_localConnection = null;
             Debug.Log(wasServer ? "Host stopped." : "Client stopped.");
-        }
-
-        /// <summary>Stops only the client.</summary>
-        public void StopClient()
-        {
-            if (!NetworkClient.active)
-            {
-                return;
-            }
-            NetworkClient.SetActive(false);
-            m_client = null;
-            Debug.Log("Client stopped.");
         }
 
         private void AddLocalPlayer()

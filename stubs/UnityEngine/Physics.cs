@@ -21,25 +21,11 @@ namespace UnityEngine
     {
         private Vector3 m_velocity;
         private float m_mass = 1f;
-        private bool m_useGravity = true;
 
         public Vector3 velocity
         {
             get { return m_velocity; }
             set { m_velocity = value; }
-        }
-
-        public float mass
-        {
-            get { return m_mass; }
-            set { m_mass = value; }
-        }
-
-        /// <summary>Kept for the host; the stand-in has no gravity.</summary>
-        public bool useGravity
-        {
-            get { return m_useGravity; }
-            set { m_useGravity = value; }
         }
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -148,16 +134,6 @@ namespace UnityEngine
         {
             get { return m_gameObject; }
         }
-
-        public Collider collider
-        {
-            get { return m_gameObject ? m_gameObject.GetComponent<Collider>() : null; }
-        }
-
-        public Transform transform
-        {
-            get { return m_gameObject ? m_gameObject.transform : null; }
-        }
     }
 
     public struct Ray
@@ -181,11 +157,6 @@ namespace UnityEngine
         {
             get { return m_direction; }
             set { m_direction = value.normalized; }
-        }
-
-        public Vector3 GetPoint(float distance)
-        {
-            return m_origin + m_direction * distance;
         }
     }
 
@@ -211,11 +182,6 @@ namespace UnityEngine
         {
             get { return m_collider; }
             internal set { m_collider = value; }
-        }
-
-        public Transform transform
-        {
-            get { return m_collider ? m_collider.transform : null; }
         }
     }
 

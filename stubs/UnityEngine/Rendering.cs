@@ -36,13 +36,6 @@ namespace UnityEngine
             set { m_orthographicSize = value; }
         }
 
-        /// <summary>Vertical field of view in degrees.</summary>
-        public float fieldOfView
-        {
-            get { return m_fieldOfView; }
-            set { m_fieldOfView = value; }
-        }
-
         /// <summary>Screen width in pixels; settable by the host.</summary>
         public int pixelWidth
         {
@@ -78,10 +71,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public AudioClip()
-        {
-        }
-
         public AudioClip(string name)
         {
             this.name = name;
@@ -247,11 +236,6 @@ namespace UnityEngine
     {
         private Color m_color = Color.white;
 
-        public Material()
-        {
-            name = "Material";
-        }
-
         public Material(string name)
         {
             this.name = name;
@@ -314,16 +298,6 @@ namespace UnityEngine
             }
         }
 
-        public Material material
-        {
-            get
-            {
-                MakeOwnMaterials();
-                return m_materials.Length > 0 ? m_materials[0] : null;
-            }
-            set { materials = new Material[] { value }; }
-        }
-
         private void MakeOwnMaterials()
         {
             if (m_ownsMaterials && m_ownerId == GetInstanceID())
@@ -347,10 +321,6 @@ namespace UnityEngine
 
     public class Sprite : Object
     {
-        public Sprite()
-        {
-        }
-
         public Sprite(string name)
         {
             this.name = name;

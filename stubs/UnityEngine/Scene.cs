@@ -28,11 +28,6 @@ namespace UnityEngine.SceneManagement
         {
             get { return m_buildIndex; }
         }
-
-        public string name
-        {
-            get { return "Scene" + m_buildIndex; }
-        }
     }
 
     /// <summary>
@@ -44,11 +39,6 @@ namespace UnityEngine.SceneManagement
         private static Scene s_activeScene = new Scene(0);
 
         public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static Scene GetActiveScene()
-        {
-            return s_activeScene;
-        }
 
         /// <summary>
         /// Makes the scene active and raises sceneLoaded(scene, Single) at once (Unity does it on
@@ -93,12 +83,6 @@ namespace UnityEngine.AI
         private bool m_isStopped;
         private Vector3 m_velocity;
         private bool m_isOnNavMesh = true;
-
-        public Vector3 destination
-        {
-            get { return m_destination; }
-            set { m_destination = value; }
-        }
 
         public bool SetDestination(Vector3 target)
         {

@@ -29,15 +29,6 @@ namespace UnityEngine
             set { m_localScale = value; }
         }
 
-        public Vector3 lossyScale
-        {
-            get
-            {
-                Vector3 parentScale = m_parent != null ? m_parent.lossyScale : Vector3.one;
-                return new Vector3(parentScale.x * m_localScale.x, parentScale.y * m_localScale.y, parentScale.z * m_localScale.z);
-            }
-        }
-
         public Vector3 position
         {
             get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
@@ -54,12 +45,6 @@ namespace UnityEngine
         {
             get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return m_localRotation.eulerAngles; }
-            set { m_localRotation = Quaternion.Euler(value); }
         }
 
         public Vector3 forward
@@ -81,11 +66,6 @@ namespace UnityEngine
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { return m_parent == null ? this : m_parent.root; }
         }
 
         public int childCount
@@ -134,11 +114,6 @@ namespace UnityEngine
             }
         }
 
-        public int GetSiblingIndex()
-        {
-            return m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-        }
-
         public void SetAsFirstSibling()
         {
             if (m_parent == null)
@@ -160,11 +135,6 @@ namespace UnityEngine
             return new Vector3(unrotated.x / m_localScale.x, unrotated.y / m_localScale.y, unrotated.z / m_localScale.z);
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
         public Vector3 InverseTransformDirection(Vector3 direction)
         {
             return Quaternion.Inverse(rotation) * direction;
@@ -173,11 +143,6 @@ namespace UnityEngine
         public void Rotate(Vector3 axis, float angle)
         {
             m_localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            m_localRotation = m_localRotation * Quaternion.Euler(eulers);
         }
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)

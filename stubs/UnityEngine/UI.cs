@@ -46,27 +46,16 @@ namespace UnityEngine.UI
         }
     }
 
-    /// <summary>Value kept between minValue and maxValue, as Unity clamps it.</summary>
+    /// <summary>Value kept between 0 and maxValue, as Unity clamps it.</summary>
     public class Slider : Behaviour
     {
         private float m_value;
-        private float m_minValue;
         private float m_maxValue = 1f;
 
         public float value
         {
             get { return m_value; }
             set { m_value = Clamp(value); }
-        }
-
-        public float minValue
-        {
-            get { return m_minValue; }
-            set
-            {
-                m_minValue = value;
-                m_value = Clamp(m_value);
-            }
         }
 
         public float maxValue
@@ -81,8 +70,8 @@ namespace UnityEngine.UI
 
         private float Clamp(float v)
         {
-            float low = Math.Min(m_minValue, m_maxValue);
-            float high = Math.Max(m_minValue, m_maxValue);
+            float low = Math.Min(0f, m_maxValue);
+            float high = Math.Max(0f, m_maxValue);
             return v < low ? low : (v > high ? high : v);
         }
     }
