@@ -94,25 +94,14 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The radius in world units: radius times the largest scale component. The scale is the
-        /// product of the local scales up the hierarchy (rotations are ignored).
+        /// The radius in world units: radius times the largest component of the lossy scale.
         /// </summary>
         internal float worldRadius
         {
             get
             {
-                float sx = 1f;
-                float sy = 1f;
-                float sz = 1f;
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Vector3 s = t.localScale;
-                    sx *= s.x;
-                    sy *= s.y;
-                    sz *= s.z;
-                }
-                float largest = Math.Max(Math.Abs(sx), Math.Max(Math.Abs(sy), Math.Abs(sz)));
-                return m_radius * largest;
+                Vector3 s = transform.lossyScale;
+                return m_radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
             }
         }
     }
@@ -309,7 +298,7 @@ namespace UnityEngine
             }
 
             HashSet<TouchPair> before = new HashSet<TouchPair>(s_touching);
-            HashSet<SphereCollider> liveTriggers = new HashSet<SphereCollider>(triggers, ReferenceComparer<SphereCollider>.Instance);
+            HashSet<SphereCollider> liveTriggers = new HashSet<SphereCollider>(triggers, ReferenceEqualityComparer.Instance);
             List<TouchPair> exits = new List<TouchPair>();
             foreach (TouchPair pair in s_touching)
             {
@@ -370,21 +359,6 @@ namespace UnityEngine
             public override int GetHashCode()
             {
                 return RuntimeHelpers.GetHashCode(trigger) * 397 ^ RuntimeHelpers.GetHashCode(other);
-            }
-        }
-
-        private sealed class ReferenceComparer<T> : IEqualityComparer<T> where T : class
-        {
-            public static readonly ReferenceComparer<T> Instance = new ReferenceComparer<T>();
-
-            public bool Equals(T a, T b)
-            {
-                return object.ReferenceEquals(a, b);
-            }
-
-            public int GetHashCode(T o)
-            {
-                return RuntimeHelpers.GetHashCode(o);
             }
         }
     }

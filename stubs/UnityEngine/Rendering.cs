@@ -264,7 +264,7 @@ namespace UnityEngine
     public class MeshRenderer : Component
     {
         private Material[] m_materials = new Material[0];
-        private bool m_ownsMaterials;
+        // The renderer whose own copies m_materials holds; a clone has another id, so it copies again.
         private int m_ownerId;
 
         public Material[] sharedMaterials
@@ -273,7 +273,7 @@ namespace UnityEngine
             set
             {
                 m_materials = value != null ? (Material[])value.Clone() : new Material[0];
-                m_ownsMaterials = false;
+                m_ownerId = 0;
             }
         }
 
@@ -290,17 +290,11 @@ namespace UnityEngine
                 MakeOwnMaterials();
                 return (Material[])m_materials.Clone();
             }
-            set
-            {
-                sharedMaterials = value;
-                m_ownsMaterials = true;
-                m_ownerId = GetInstanceID();
-            }
         }
 
         private void MakeOwnMaterials()
         {
-            if (m_ownsMaterials && m_ownerId == GetInstanceID())
+            if (m_ownerId == GetInstanceID())
             {
                 return;
             }
@@ -314,7 +308,6 @@ namespace UnityEngine
                 }
             }
             m_materials = own;
-            m_ownsMaterials = true;
             m_ownerId = GetInstanceID();
         }
     }

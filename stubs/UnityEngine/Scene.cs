@@ -60,7 +60,7 @@ namespace UnityEngine.SceneManagement
                 }
                 catch (Exception e)
                 {
-                    Debug.LogError(e);
+                    Host.LogException(e);
                 }
             }
         }

@@ -29,6 +29,11 @@ namespace UnityEngine
             set { m_localScale = value; }
         }
 
+        public Vector3 lossyScale
+        {
+            get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
+        }
+
         public Vector3 position
         {
             get { return m_parent == null ? m_localPosition : m_parent.TransformPoint(m_localPosition); }
