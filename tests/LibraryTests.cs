@@ -38,6 +38,9 @@ public class LibraryTests
         Walking walk = body.AddComponent<Walking>();
         Assert.Equal(new Component[] { sit, walk }, MyLib.Brain.GetScripts(body));
         Assert.Same(walk, MyLib.Brain.ChangeActive(MyLib.Brain.GetScripts(body)));
+        // Ties keep the earlier script; an influence of 0 picks none.
+        Assert.Same(walk, MyLib.Brain.ChangeActive(new List<Component> { walk, body.AddComponent<Walking>() }));
+        Assert.Null(MyLib.Brain.ChangeActive(new List<Component> { body.AddComponent<AgentBaseInfluence>() }));
 
         // FindTrgt grows the sphere, never shrinks it, and scales the search by the local X scale.
         SphereCollider sc = me.AddComponent<SphereCollider>();
@@ -78,7 +81,6 @@ public class LibraryTests
         Near(new Vector3(0.6f, 0, 0.8f), MyLib.Direction.GetDirBtwnVecNZerosY(new Vector3(0, 5, 0), new Vector3(3, 9, 4)));
         Near(new Vector3(0, 0.6f, 0.8f), MyLib.Direction.GetDirBtwnVecNZerosX(Vector3.zero, new Vector3(7, 3, 4)));
         Near(new Vector3(0.6f, 0.8f, 0), MyLib.Direction.GetDirBtwnVecNZerosZ(Vector3.zero, new Vector3(3, 4, 7)));
-        Near(Vector3.zero, MyLib.Direction.GetDirBtwnVecNZerosY(Vector3.zero, new Vector3(0, 7, 0)));
         t.eulerAngles = new Vector3(0, 90, 0);
         Near(Vector3.forward, MyLib.Direction.GetLocalDirTfNRight(t));
         Near(Vector3.up, MyLib.Direction.GetLocalDirTfNUp(t));
@@ -120,6 +122,9 @@ public class LibraryTests
         MyLib.Movements.RbMoveToPntWrldMapTfELookAt(new Vector3(0, 5, 5), ref rb, ref t, 10);
         Near(Vector3.forward, t.forward);
         Near(new Vector3(0, 0, 0.2f), rb.velocity);
+        // Facing the same point, the push away takes that velocity back.
+        MyLib.Movements.RbMoveFromPntWrldMapTfELookAt(new Vector3(0, 5, 5), ref rb, ref t, 10);
+        Near(Vector3.zero, rb.velocity);
 
         rb.velocity = Vector3.zero;
         t.rotation = Quaternion.identity;

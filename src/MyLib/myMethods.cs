@@ -427,7 +427,7 @@ namespace MyLib
         {
             _transform.LookAt(_target);
             _transform.eulerAngles = V3.zerosX(_transform.eulerAngles);
-            RbMoveToPntWrldMap(_target, ref _rb, ref _transform, _mvSpeed);
+            RbMoveToPntWrldMap(_target, ref _rb, ref _transform, -_mvSpeed);
         }
         /// <summary>
         /// Object-GameObject moves toward target;
