@@ -45,7 +45,7 @@ public static class ArenaScene
         // The stand-in finds no collisions: tells a unit it touches or leaves the terrain.
         public void Touch(GameObject unit, string message)
         {
-            unit.SendMessage(message, new Collision(Terrain), SendMessageOptions.DontRequireReceiver);
+            unit.SendMessage(message, new Collision(Terrain));
         }
     }
 

@@ -74,7 +74,7 @@ public static class SenderScene
         // A client joins: the server spawns its player, not local here.
         w.remote = UnityEngine.Object.Instantiate(prefab);
         w.remote.name = "RemotePlayer";
-        w.remote.GetComponent<NetworkIdentity>().connectionToClient = new NetworkConnection(1);
+        w.remote.GetComponent<NetworkIdentity>().connectionToClient = new NetworkConnection();
         NetworkServer.Spawn(w.remote);
         Host.Step();
         w.local = Sender.m_singleton.gameObject;

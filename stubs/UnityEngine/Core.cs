@@ -173,19 +173,9 @@ namespace UnityEngine
 
         public Component AddComponent(Type type)
         {
-            foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
-            {
-                foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (needed != null && GetComponent(needed) == null)
-                        AddComponent(needed);
-                }
-            }
             Component component = (Component)Activator.CreateInstance(type, true);
             component.m_gameObject = this;
             m_components.Add(component);
-            if (m_inScene && Host.s_inFrame && activeInHierarchy)
-                Host.Awaken(component);
             return component;
         }
 
@@ -197,16 +187,6 @@ namespace UnityEngine
                     return found;
             }
             return default(T);
-        }
-
-        public Component GetComponent(Type type)
-        {
-            foreach (Component component in m_components)
-            {
-                if (type.IsInstanceOfType(component) && !component.m_destroyed)
-                    return component;
-            }
-            return null;
         }
 
         public T[] GetComponents<T>()
@@ -264,15 +244,12 @@ namespace UnityEngine
             return null;
         }
 
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy)
                 return;
-            bool received = false;
             foreach (MonoBehaviour behaviour in GetComponents<MonoBehaviour>())
-                received |= Host.Invoke(behaviour, methodName, value);
-            if (!received && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Host.Invoke(behaviour, methodName, value);
         }
     }
 
@@ -307,7 +284,6 @@ namespace UnityEngine
         public string tag
         {
             get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
         }
 
         public T GetComponent<T>()
@@ -404,7 +380,6 @@ namespace UnityEngine
         internal bool m_done;
         int m_readyFrame;
         float m_readyTime;
-        Coroutine m_waitFor;
 
         internal Coroutine(IEnumerator routine)
         {
@@ -413,12 +388,7 @@ namespace UnityEngine
 
         internal bool IsReady
         {
-            get
-            {
-                if (m_waitFor != null && !m_waitFor.m_done)
-                    return false;
-                return Host.s_frame >= m_readyFrame && Time.time + 0.0001f >= m_readyTime;
-            }
+            get { return Host.s_frame >= m_readyFrame && Time.time + 0.0001f >= m_readyTime; }
         }
 
         internal void Advance()
@@ -439,18 +409,8 @@ namespace UnityEngine
             }
             m_readyFrame = Host.s_frame + 1;
             m_readyTime = 0f;
-            m_waitFor = null;
-            object current = m_routine.Current;
-            if (current is WaitForSeconds wait)
+            if (m_routine.Current is WaitForSeconds wait)
                 m_readyTime = Time.time + wait.m_Seconds;
-            else if (current is Coroutine other)
-                m_waitFor = other;
         }
-    }
-
-    public enum SendMessageOptions
-    {
-        RequireReceiver,
-        DontRequireReceiver
     }
 }

@@ -198,9 +198,7 @@ namespace UnityEngine
                 return false;
             try
             {
-                object result = method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { arg });
-                if (result is IEnumerator routine)
-                    ((MonoBehaviour)c).StartCoroutine(routine);
+                method.Invoke(c, method.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {

@@ -30,10 +30,6 @@ namespace UnityEngine
 
         public static float Min(params float[] values)
         {
-            if (values.Length == 0)
-            {
-                return 0f;
-            }
             float m = values[0];
             for (int i = 1; i < values.Length; i++)
             {
@@ -261,36 +257,9 @@ namespace UnityEngine
         }
     }
 
-    public struct Vector3Int : IEquatable<Vector3Int>
+    // Only the type of a field that the scripts keep and never read.
+    public struct Vector3Int
     {
-        public int x;
-        public int y;
-        public int z;
-
-        public static bool operator ==(Vector3Int a, Vector3Int b)
-        {
-            return a.x == b.x && a.y == b.y && a.z == b.z;
-        }
-
-        public static bool operator !=(Vector3Int a, Vector3Int b)
-        {
-            return !(a == b);
-        }
-
-        public bool Equals(Vector3Int other)
-        {
-            return this == other;
-        }
-
-        public override bool Equals(object other)
-        {
-            return other is Vector3Int && Equals((Vector3Int)other);
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z);
-        }
     }
 
     public struct Quaternion : IEquatable<Quaternion>
@@ -314,7 +283,6 @@ namespace UnityEngine
         public Vector3 eulerAngles
         {
             get { return ToEuler(this); }
-            set { this = Euler(value); }
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -364,13 +332,13 @@ namespace UnityEngine
         }
 
         // Forward becomes forward.normalized; up is kept as near to `up` as it can be.
-        // A zero forward logs Unity's message and gives identity.
+        // A zero forward logs a warning and gives identity.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
         {
             Vector3 f = forward.normalized;
             if (f.sqrMagnitude == 0f)
             {
-                Debug.Log("Look rotation viewing vector is zero");
+                Debug.LogWarning("LookRotation got a zero direction: no rotation.");
                 return identity;
             }
             Vector3 r = Vector3.Cross(upwards, f);

@@ -25,12 +25,6 @@ namespace UnityEngine.Networking
     /// <summary>A connection between the server and one client; here only the host's local one.</summary>
     public class NetworkConnection
     {
-        public int connectionId = -1;
-
-        public NetworkConnection(int connectionId)
-        {
-            this.connectionId = connectionId;
-        }
     }
 
     /// <summary>Reads serialized state; nothing is ever sent, so it holds nothing.</summary>
@@ -65,7 +59,7 @@ namespace UnityEngine.Networking
         {
             get
             {
-                NetworkIdentity identity = FindIdentity();
+                NetworkIdentity identity = GetComponent<NetworkIdentity>();
                 return identity != null && identity.isLocalPlayer;
             }
         }
@@ -74,7 +68,7 @@ namespace UnityEngine.Networking
         {
             get
             {
-                NetworkIdentity identity = FindIdentity();
+                NetworkIdentity identity = GetComponent<NetworkIdentity>();
                 return identity != null ? identity.connectionToClient : null;
             }
         }
@@ -89,16 +83,6 @@ namespace UnityEngine.Networking
         public virtual void OnDeserialize(NetworkReader reader, bool initialState)
         {
         }
-
-        // The identity sits on this object (UNET's rule); a parent's is accepted too.
-        private NetworkIdentity FindIdentity()
-        {
-            if (gameObject == null)
-            {
-                return null;
-            }
-            return gameObject.GetComponentInParent<NetworkIdentity>();
-        }
     }
 
     /// <summary>The server side: whether it runs, and the objects it spawned.</summary>
@@ -112,33 +96,15 @@ namespace UnityEngine.Networking
             get { return s_active; }
         }
 
-        /// <summary>Makes the object known to clients. Needs an active server.</summary>
+        /// <summary>Makes the object known to clients.</summary>
         public static void Spawn(GameObject obj)
         {
-            if (!s_active)
-            {
-                Debug.LogWarning("SpawnObject for " + obj + ", NetworkServer is not active. Cannot spawn objects without an active server.");
-                return;
-            }
-            if (obj == null)
-            {
-                Debug.LogError("SpawnObject: the object is null.");
-                return;
-            }
-            if (!s_spawned.Contains(obj))
-            {
-                s_spawned.Add(obj);
-            }
+            s_spawned.Add(obj);
         }
 
         /// <summary>Forgets a spawned object; the object itself stays (the caller destroys it).</summary>
         public static void UnSpawn(GameObject obj)
         {
-            if (obj == null)
-            {
-                Debug.LogError("UnSpawn: the object is null.");
-                return;
-            }
             s_spawned.Remove(obj);
         }
 
@@ -212,8 +178,8 @@ namespace UnityEngine.Networking
     public class NetworkManager : MonoBehaviour
     {
         public static NetworkManager singleton;
-        public static List<Transform> startPositions = new List<Transform>();
 
+        private static List<Transform> s_startPositions = new List<Transform>();
         private static int s_startPositionIndex;
         private static NetworkConnection s_localConnection;
 
@@ -230,56 +196,37 @@ namespace UnityEngine.Networking
             get { return m_client; }
         }
 
-        // The first manager becomes the singleton and survives scene loads; a later one is a duplicate and is destroyed.
+        // The manager becomes the singleton and survives scene loads.
         private void Awake()
         {
-            if (singleton != null && singleton != this)
-            {
-                Debug.LogWarning("Multiple NetworkManagers detected in the scene. Only one NetworkManager can exist at a time. The duplicate NetworkManager will be destroyed.");
-                Destroy(gameObject);
-                return;
-            }
             singleton = this;
             DontDestroyOnLoad(gameObject);
         }
 
         public static void RegisterStartPosition(Transform start)
         {
-            if (start != null && !startPositions.Contains(start))
-            {
-                startPositions.Add(start);
-            }
+            s_startPositions.Add(start);
         }
 
         /// <summary>The next start position, round-robin; null when there is none.</summary>
         public Transform GetStartPosition()
         {
-            startPositions.RemoveAll(t => t == null);
-            if (startPositions.Count == 0)
+            if (s_startPositions.Count == 0)
             {
                 return null;
             }
-            if (s_startPositionIndex >= startPositions.Count)
-            {
-                s_startPositionIndex = 0;
-            }
-            Transform start = startPositions[s_startPositionIndex];
-            s_startPositionIndex = (s_startPositionIndex + 1) % startPositions.Count;
+            Transform start = s_startPositions[s_startPositionIndex];
+            s_startPositionIndex = (s_startPositionIndex + 1) % s_startPositions.Count;
             return start;
         }
 
         /// <summary>Starts the server and its local client, and spawns playerPrefab as the local player.</summary>
         public NetworkClient StartHost()
         {
-            if (NetworkServer.active)
-            {
-                Debug.LogError("StartServer listen failed: a server is already running on port " + networkPort + ".");
-                return null;
-            }
             NetworkServer.SetActive(true);
             NetworkClient.SetActive(true);
             m_client = new NetworkClient("localhost", networkPort);
-            s_localConnection = new NetworkConnection(0);
+            s_localConnection = new NetworkConnection();
             Debug.Log("Host started on port " + networkPort + ": server and local client active.");
             AddLocalPlayer();
             return m_client;
@@ -312,16 +259,6 @@ namespace UnityEngine.Networking
 
         private void AddLocalPlayer()
         {
-            if (playerPrefab == null)
-            {
-                Debug.LogError("The PlayerPrefab is empty on the NetworkManager. Please setup a PlayerPrefab object.");
-                return;
-            }
-            if (playerPrefab.GetComponent<NetworkIdentity>() == null)
-            {
-                Debug.LogError("The PlayerPrefab does not have a NetworkIdentity. Please add a NetworkIdentity to the player prefab.");
-                return;
-            }
             Transform start = GetStartPosition();
             GameObject player = start != null
                 ? Instantiate(playerPrefab, start.position, start.rotation)
@@ -337,7 +274,7 @@ namespace UnityEngine.Networking
         internal static void ResetStatics()
         {
             singleton = null;
-            startPositions = new List<Transform>();
+            s_startPositions = new List<Transform>();
             s_startPositionIndex = 0;
             s_localConnection = null;
             NetworkServer.Reset();

@@ -8,7 +8,6 @@ namespace UnityEngine
     public enum ForceMode
     {
         Force = 0,
-        Impulse = 1,
         VelocityChange = 2,
         Acceleration = 5
     }
@@ -20,7 +19,6 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         private Vector3 m_velocity;
-        private float m_mass = 1f;
 
         public Vector3 velocity
         {
@@ -30,21 +28,8 @@ namespace UnityEngine
 
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            switch (mode)
-            {
-                case ForceMode.Force:
-                    m_velocity += force * (Time.fixedDeltaTime / m_mass);
-                    break;
-                case ForceMode.Acceleration:
-                    m_velocity += force * Time.fixedDeltaTime;
-                    break;
-                case ForceMode.Impulse:
-                    m_velocity += force * (1f / m_mass);
-                    break;
-                case ForceMode.VelocityChange:
-                    m_velocity += force;
-                    break;
-            }
+            // Mass 1: a force and an acceleration change the velocity alike.
+            m_velocity += mode == ForceMode.VelocityChange ? force : force * Time.fixedDeltaTime;
         }
 
         /// <summary>The force is given in local space and turned by transform.rotation.</summary>
@@ -139,13 +124,11 @@ namespace UnityEngine
         public Vector3 origin
         {
             get { return m_origin; }
-            set { m_origin = value; }
         }
 
         public Vector3 direction
         {
             get { return m_direction; }
-            set { m_direction = value.normalized; }
         }
     }
 
@@ -158,7 +141,7 @@ namespace UnityEngine
         public Vector3 point
         {
             get { return m_point; }
-            set { m_point = value; }
+            internal set { m_point = value; }
         }
 
         public float distance
@@ -217,10 +200,6 @@ namespace UnityEngine
                 }
                 float t = -b - (float)Math.Sqrt(disc);
                 if (t < 0f || t > best)
-                {
-                    continue;
-                }
-                if (found && t == best)
                 {
                     continue;
                 }
@@ -331,7 +310,7 @@ namespace UnityEngine
             GameObject target = pair.trigger.gameObject;
             if (target)
             {
-                target.SendMessage(message, pair.other, SendMessageOptions.DontRequireReceiver);
+                target.SendMessage(message, pair.other);
             }
         }
 

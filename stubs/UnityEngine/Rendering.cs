@@ -91,8 +91,6 @@ namespace UnityEngine
         public int oneShotCount;
         /// <summary>The volume scale of the last PlayOneShot.</summary>
         public float lastOneShotVolume;
-        /// <summary>The clip of the last PlayOneShot.</summary>
-        public AudioClip lastOneShotClip;
 
         public AudioClip clip
         {
@@ -125,7 +123,6 @@ namespace UnityEngine
         {
             oneShotCount++;
             lastOneShotVolume = volumeScale;
-            lastOneShotClip = clip;
         }
     }
 
@@ -205,7 +202,6 @@ namespace UnityEngine
             public bool enabled
             {
                 get { return m_system.m_emissionEnabled; }
-                set { m_system.m_emissionEnabled = value; }
             }
 
             public float rateOverTime
@@ -256,10 +252,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Holds materials. The host sets sharedMaterials; the first read of materials or material
-    /// gives this renderer copies of its own ("name (Instance)"), as Unity does, so changing their
-    /// colour touches no other renderer. A clone made by Instantiate copies its own again on its
-    /// first read.
+    /// Holds materials. The host sets sharedMaterial; the first read of materials gives this
+    /// renderer copies of its own ("name (Instance)"), as Unity does, so changing their colour
+    /// touches no other renderer. A clone made by Instantiate copies its own again on its first
+    /// read.
     /// </summary>
     public class MeshRenderer : Component
     {
@@ -267,20 +263,13 @@ namespace UnityEngine
         // The renderer whose own copies m_materials holds; a clone has another id, so it copies again.
         private int m_ownerId;
 
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_materials.Clone(); }
-            set
-            {
-                m_materials = value != null ? (Material[])value.Clone() : new Material[0];
-                m_ownerId = 0;
-            }
-        }
-
         public Material sharedMaterial
         {
-            get { return m_materials.Length > 0 ? m_materials[0] : null; }
-            set { sharedMaterials = new Material[] { value }; }
+            set
+            {
+                m_materials = new Material[] { value };
+                m_ownerId = 0;
+            }
         }
 
         public Material[] materials
@@ -301,11 +290,8 @@ namespace UnityEngine
             Material[] own = new Material[m_materials.Length];
             for (int i = 0; i < own.Length; i++)
             {
-                if (m_materials[i] != null)
-                {
-                    own[i] = new Material(m_materials[i]);
-                    own[i].name = m_materials[i].name + " (Instance)";
-                }
+                own[i] = new Material(m_materials[i]);
+                own[i].name = m_materials[i].name + " (Instance)";
             }
             m_materials = own;
             m_ownerId = GetInstanceID();
@@ -347,7 +333,7 @@ namespace UnityEngine
 
     /// <summary>
     /// Unity's JSON form through Newtonsoft.Json: fields only (public ones and those marked
-    /// [SerializeField], not [NonSerialized]), base class fields first, no properties.
+    /// [SerializeField]), base class fields first, no properties.
     /// </summary>
     public static class JsonUtility
     {
@@ -359,23 +345,11 @@ namespace UnityEngine
 
         public static string ToJson(object obj)
         {
-            if (obj == null)
-            {
-                return string.Empty;
-            }
             return JsonConvert.SerializeObject(obj, s_settings);
         }
 
         public static void FromJsonOverwrite(string json, object objectToOverwrite)
         {
-            if (objectToOverwrite == null)
-            {
-                throw new ArgumentNullException("objectToOverwrite");
-            }
-            if (string.IsNullOrEmpty(json))
-            {
-                return;
-            }
             JsonConvert.PopulateObject(json, objectToOverwrite, s_settings);
         }
 
@@ -394,10 +368,6 @@ namespace UnityEngine
                 {
                     foreach (FieldInfo field in t.GetFields(flags))
                     {
-                        if (field.IsDefined(typeof(NonSerializedAttribute), false) || field.IsInitOnly || field.IsLiteral)
-                        {
-                            continue;
-                        }
                         if (field.IsPublic || field.IsDefined(typeof(SerializeField), true))
                         {
                             members.Add(field);

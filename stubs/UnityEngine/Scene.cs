@@ -1,6 +1,4 @@
 // Stand-in for Unity's scene management (UnityEngine.SceneManagement), UnityAction (UnityEngine.Events) and NavMeshAgent (UnityEngine.AI): state only.
-using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Events
 {
@@ -11,8 +9,7 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode
     {
-        Single = 0,
-        Additive = 1
+        Single = 0
     }
 
     public struct Scene
@@ -42,27 +39,12 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>
         /// Makes the scene active and raises sceneLoaded(scene, Single) at once (Unity does it on
-        /// the next frame). An exception from a listener is logged and the others still run.
+        /// the next frame).
         /// </summary>
         public static void LoadScene(int sceneBuildIndex)
         {
             s_activeScene = new Scene(sceneBuildIndex);
-            UnityEngine.Events.UnityAction<Scene, LoadSceneMode> handlers = sceneLoaded;
-            if (handlers == null)
-            {
-                return;
-            }
-            foreach (Delegate handler in handlers.GetInvocationList())
-            {
-                try
-                {
-                    ((UnityEngine.Events.UnityAction<Scene, LoadSceneMode>)handler)(s_activeScene, LoadSceneMode.Single);
-                }
-                catch (Exception e)
-                {
-                    Host.LogException(e);
-                }
-            }
+            sceneLoaded?.Invoke(s_activeScene, LoadSceneMode.Single);
         }
 
         /// <summary>No listeners, scene 0 active (for Host.Reset).</summary>

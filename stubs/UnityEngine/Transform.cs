@@ -20,7 +20,6 @@ namespace UnityEngine
         public Quaternion localRotation
         {
             get { return m_localRotation; }
-            set { m_localRotation = value; }
         }
 
         public Vector3 localScale
@@ -70,7 +69,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_parent; }
-            set { SetParent(value, true); }
         }
 
         public int childCount
@@ -85,14 +83,7 @@ namespace UnityEngine
 
         public Transform Find(string n)
         {
-            Transform current = this;
-            foreach (string part in n.Split('/'))
-            {
-                current = current.m_children.Find(c => c.name == part);
-                if (current == null)
-                    return null;
-            }
-            return current;
+            return m_children.Find(c => c.name == n);
         }
 
         public void SetParent(Transform p)
@@ -121,8 +112,6 @@ namespace UnityEngine
 
         public void SetAsFirstSibling()
         {
-            if (m_parent == null)
-                return;
             m_parent.m_children.Remove(this);
             m_parent.m_children.Insert(0, this);
         }

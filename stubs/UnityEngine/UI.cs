@@ -15,8 +15,6 @@ namespace UnityEngine.UI
         /// </summary>
         public Rect screenRect;
 
-        public bool raycastTarget = true;
-
         public Color color
         {
             get { return m_color; }
@@ -60,7 +58,6 @@ namespace UnityEngine.UI
 
         public float maxValue
         {
-            get { return m_maxValue; }
             set
             {
                 m_maxValue = value;
@@ -94,14 +91,14 @@ namespace UnityEngine.UI
     public class GraphicRaycaster : Behaviour
     {
         /// <summary>
-        /// Adds every active, enabled raycast-target Graphic under this object (itself included,
+        /// Adds every active, enabled Graphic under this object (itself included,
         /// in hierarchy order) whose screenRect holds the pointer position.
         /// </summary>
         public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             foreach (Graphic graphic in GetComponentsInChildren<Graphic>())
             {
-                if (graphic.enabled && graphic.raycastTarget && graphic.screenRect.Contains(eventData.position))
+                if (graphic.enabled && graphic.screenRect.Contains(eventData.position))
                 {
                     resultAppendList.Add(new RaycastResult { gameObject = graphic.gameObject });
                 }
