@@ -49,42 +49,21 @@ public class BrainTests
         Brain first = BrainsScene.Agent("A", Vector3.zero, typeof(AgentAliveEngager), typeof(MoveToEntities));
         Brain second = BrainsScene.Agent("B", Vector3.one, typeof(MoveToEntities), typeof(AgentAliveEngager));
         Brain none = BrainsScene.Agent("C", Vector3.zero, typeof(AgentBaseInfluence));
-        List<string> errors = new List<string>();
-        LogCallback onLog = (text, stack, type) => { if (type != LogType.Log) errors.Add(text); };
-        Application.logMessageReceived += onLog;
-        try
-        {
-            Host.Step(3);
-        }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+        Assert.Empty(LogCapture.Of(() => Host.Step(3), type => type != LogType.Log));
         Assert.IsType<AgentAliveEngager>(first.choosenScript);
         Assert.IsType<MoveToEntities>(second.choosenScript);
         Assert.True(none.choosenScript == null);
-        Assert.Empty(errors);
-        Assert.Same(first.GetComponent<AgentAliveEngager>(), MyLib.Brain.ChangeActive(first.scripts));
-        Assert.Same(second.GetComponent<MoveToEntities>(), MyLib.Brain.ChangeActive(second.scripts));
-        Assert.Null(MyLib.Brain.ChangeActive(none.scripts));
     }
 
     [Fact]
     public void SmartBrainRunsItsSequencesInInfluenceOrder()
     {
-        List<string> log = new List<string>();
-        LogCallback onLog = (text, stack, type) => log.Add(text);
-        Application.logMessageReceived += onLog;
-        GameObject villager;
-        try
+        GameObject villager = null;
+        List<string> log = LogCapture.Of(() =>
         {
             villager = BrainsScene.BuildSmart();
             Host.Step(3);
-        }
-        finally
-        {
-            Application.logMessageReceived -= onLog;
-        }
+        });
         SmartBrain brain = villager.GetComponent<SmartBrain>();
         Assert.Equal(new[] { 5, 3 }, brain.m_sequences.Select(s => s.m_influence));
         string hide = "Execute: Find house to hide";

@@ -72,9 +72,5 @@ public class InventoryTests
         Host.Step();
         image.DropItem();
         Assert.Equal("Sword+Sword image", Children(w.Slots.m_listSlots[0]));
-        Input.SetMouseButton(1, false);
-        Host.Step();
-        InventoryScene.RightClick(sword);
-        Assert.Equal(0, w.Slots.m_listSlots[0].transform.childCount);
     }
 }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.IO;
 using LoadSaveModule;
 using UnityEngine;
@@ -6,22 +5,6 @@ using Xunit;
 
 public class SaveLoadTests
 {
-    static List<string> LogOf(System.Action action)
-    {
-        List<string> log = new List<string>();
-        LogCallback add = (text, stack, type) => log.Add(text);
-        Application.logMessageReceived += add;
-        try
-        {
-            action();
-        }
-        finally
-        {
-            Application.logMessageReceived -= add;
-        }
-        return log;
-    }
-
     [Fact]
     public void SaveWritesPlayerDatAndLoadLogsIt()
     {
@@ -30,7 +13,7 @@ public class SaveLoadTests
         File.WriteAllText(SaveLoadScene.FilePath, "{\"health\":1.0,\"experience\":2.0}          ");
         module.Save();
         Assert.Equal("{\"health\":5.0,\"experience\":10.0}", File.ReadAllText(SaveLoadScene.FilePath));
-        Assert.Equal(new[] { "5 10" }, LogOf(module.Load));
+        Assert.Equal(new[] { "5 10" }, LogCapture.Of(module.Load));
     }
 
     [Fact]
@@ -38,7 +21,7 @@ public class SaveLoadTests
     {
         MonoBehaviourLoadSaveModule module = SaveLoadScene.Build();
         File.Delete(SaveLoadScene.FilePath);
-        Assert.Empty(LogOf(module.Load));
+        Assert.Empty(LogCapture.Of(module.Load));
         Assert.False(File.Exists(SaveLoadScene.FilePath));
     }
 }

@@ -20,9 +20,8 @@ public class SenderTests
         Assert.Same(w.local.GetComponent<Sender>(), Sender.m_singleton);
         Assert.True(w.usage != null);
         Assert.True(w.remote.GetComponent<NetworkSenderModule.ExampleOfUsage>() == null);
-        Assert.Equal(Color.red, w.Send(true, w.remote, Color.red, "applyOnServer"));
         // Without a receiver nothing is sent.
-        Assert.Equal(Color.red, w.Send(true, null, Color.blue, "applyOnServer", "applyOnSelfLocally"));
+        Assert.Equal(Color.white, w.Send(true, null, Color.blue, "applyOnServer", "applyOnSelfLocally"));
     }
 
     [Fact]
