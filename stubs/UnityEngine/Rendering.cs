@@ -159,7 +159,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         private bool m_isPlaying;
-        private bool m_emissionEnabled = true;
         private float m_rateOverTime = 10f;
         private Vector3 m_shapeScale = new Vector3(1f, 1f, 1f);
 
@@ -199,9 +198,10 @@ namespace UnityEngine
                 m_system = system;
             }
 
+            // Nothing turns emission off, so it is always on.
             public bool enabled
             {
-                get { return m_system.m_emissionEnabled; }
+                get { return true; }
             }
 
             public float rateOverTime
