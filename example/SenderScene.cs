@@ -107,6 +107,6 @@ public static class SenderScene
         Case(w, false, w.remote, Color.red);
         Case(w, false, w.local, Color.red, "applyOnServer");
         Case(w, false, w.remote, Color.green, "applyOnServer");
-        Case(w, false, w.remote, Color.green, "applyOnOtherClientsAndServer");
+        Case(w, false, w.remote, yellow, "applyOnOtherClientsAndServer");
     }
 }

@@ -207,22 +207,24 @@ public class CharacterStats : NetworkBehaviour {
 
 
 
+    // A client only spends through these commands; a positive amount is dropped, gains come from
+    // the server's own regen.
     [Command]
     public void CmdAddHp(float value)
     {
-        m_hp = Mathf.Clamp(m_hp + value, 0.0f, m_maxHp);
+        m_hp = Mathf.Clamp(m_hp + Mathf.Min(value, 0.0f), 0.0f, m_maxHp);
     }
 
     [Command]
     public void CmdAddMp(float value)
     {
-        m_mp = Mathf.Clamp(m_mp + value, 0.0f, m_maxMp);
+        m_mp = Mathf.Clamp(m_mp + Mathf.Min(value, 0.0f), 0.0f, m_maxMp);
     }
 
     [Command]
     public void CmdAddSt(float value)
     {
-        m_st = Mathf.Clamp(m_st + value, 0.0f, m_maxSt);
+        m_st = Mathf.Clamp(m_st + Mathf.Min(value, 0.0f), 0.0f, m_maxSt);
     }
 
     // UNET's generated caller; on the host the command runs at once.

@@ -16,6 +16,7 @@ public partial class ItemSlots : MonoBehaviour
         if (m_singleton != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         m_singleton = this;
 

@@ -75,6 +75,7 @@ public partial class PlayerControl : NetworkBehaviour
         );
     }
 
+    [Command]
     private void CmdRegisterSelf(GameObject instance)
     {
         if (SystemUnits.m_playerSkeletons == null)
@@ -340,7 +341,8 @@ public partial class PlayerControl : NetworkBehaviour
     [Command]
     private void CmdAddSomeSt(float x)
     {
-        m_characterStats.m_st = Mathf.Clamp(m_characterStats.m_st + x, 0, m_characterStats.m_maxSt);
+        // A click sends 1; the server gives no more whatever a client sends.
+        m_characterStats.m_st = Mathf.Clamp(m_characterStats.m_st + Mathf.Min(x, 1), 0, m_characterStats.m_maxSt);
     }
     private IEnumerator AttackCooldown(float TimeCooldown)
     {

@@ -78,13 +78,13 @@ public class Test2DMove : MonoBehaviour
         // straight speed (about 141 total).
         if (Mathf.Abs(h) > 0.1f && Mathf.Abs(v) > 0.1f)
         {
-            // Velocity is scaled by frame time each frame, so the resulting speed changes with
-            // frame rate.
-            m_rig.velocity = new Vector3(h * Time.deltaTime * X_SPEED, v * Time.deltaTime * Y_SPEED, 0);
+            // Speeds are scaled by the fixed physics step, not by frame time, so the velocity (2.82
+            // per second straight) is the same at any frame rate.
+            m_rig.velocity = new Vector3(h * Time.fixedDeltaTime * X_SPEED, v * Time.fixedDeltaTime * Y_SPEED, 0);
         }
         else
         {
-            m_rig.velocity = new Vector3(h * Time.deltaTime * MAX_SPEED, v * Time.deltaTime * MAX_SPEED, 0);
+            m_rig.velocity = new Vector3(h * Time.fixedDeltaTime * MAX_SPEED, v * Time.fixedDeltaTime * MAX_SPEED, 0);
         }
 
         m_animator.SetFloat("H", m_horizontal);
@@ -139,49 +139,49 @@ public class Test2DMove : MonoBehaviour
                         // matters when renaming buttons.
                         if (l.gameObject.name.Contains("LU"))
                         {
-                            m_rig.velocity = new Vector2(-Time.deltaTime * X_SPEED, Time.deltaTime * Y_SPEED);
+                            m_rig.velocity = new Vector2(-Time.fixedDeltaTime * X_SPEED, Time.fixedDeltaTime * Y_SPEED);
                             m_horizontal = -1;
                             m_vertical = 1;
                         }
                         else if (l.gameObject.name.Contains("RU"))
                         {
-                            m_rig.velocity = new Vector2(Time.deltaTime * X_SPEED, Time.deltaTime * Y_SPEED);
+                            m_rig.velocity = new Vector2(Time.fixedDeltaTime * X_SPEED, Time.fixedDeltaTime * Y_SPEED);
                             m_horizontal = 1;
                             m_vertical = 1;
                         }
                         else if (l.gameObject.name.Contains("RD"))
                         {
-                            m_rig.velocity = new Vector2(Time.deltaTime * X_SPEED, -Time.deltaTime * Y_SPEED);
+                            m_rig.velocity = new Vector2(Time.fixedDeltaTime * X_SPEED, -Time.fixedDeltaTime * Y_SPEED);
                             m_horizontal = 1;
                             m_vertical = -1;
                         }
                         else if (l.gameObject.name.Contains("LD"))
                         {
-                            m_rig.velocity = new Vector2(-Time.deltaTime * X_SPEED, -Time.deltaTime * Y_SPEED);
+                            m_rig.velocity = new Vector2(-Time.fixedDeltaTime * X_SPEED, -Time.fixedDeltaTime * Y_SPEED);
                             m_horizontal = -1;
                             m_vertical = -1;
                         }
                         else if (l.gameObject.name.Contains("RIGHT"))
                         {
-                            m_rig.velocity = new Vector2(Time.deltaTime * MAX_SPEED, 0);
+                            m_rig.velocity = new Vector2(Time.fixedDeltaTime * MAX_SPEED, 0);
                             m_horizontal = 1;
                             m_vertical = 0;
                         }
                         else if (l.gameObject.name.Contains("LEFT"))
                         {
-                            m_rig.velocity = new Vector2(-Time.deltaTime * MAX_SPEED, 0);
+                            m_rig.velocity = new Vector2(-Time.fixedDeltaTime * MAX_SPEED, 0);
                             m_horizontal = -1;
                             m_vertical = 0;
                         }
                         else if (l.gameObject.name.Contains("UP"))
                         {
-                            m_rig.velocity = new Vector2(0, Time.deltaTime * MAX_SPEED);
+                            m_rig.velocity = new Vector2(0, Time.fixedDeltaTime * MAX_SPEED);
                             m_horizontal = 0;
                             m_vertical = 1;
                         }
                         else if (l.gameObject.name.Contains("DOWN"))
                         {
-                            m_rig.velocity = new Vector2(0, -Time.deltaTime * MAX_SPEED);
+                            m_rig.velocity = new Vector2(0, -Time.fixedDeltaTime * MAX_SPEED);
                             m_horizontal = 0;
                             m_vertical = -1;
                         }

@@ -33,6 +33,9 @@ public partial class TriggerHandler : MonoBehaviour {
         GameObject result = null;
         foreach (GameObject current in m_onEnterExit.ToArray())
         {
+            // A character destroyed inside the trigger can stay listed until an exit; its entry is skipped.
+            if (current == null)
+                continue;
             if (result == null)
                 result = current;
             //else if true find closest

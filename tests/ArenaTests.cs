@@ -151,10 +151,11 @@ public class ArenaTests : IDisposable
         Host.Step();
         Near(49.7f, s.m_mp);
 
+        // A client's command only spends: the 20 hp it asks for is not given.
         s.CmdAddHp(20);
         s.CmdAddMp(-9.7f);
         s.CallCmdAddSt(-50);
-        Near(70.2f, s.m_hp);
+        Near(50.2f, s.m_hp);
         Near(40f, s.m_mp);
         Near(0.4f, s.m_st);
 
@@ -550,7 +551,7 @@ public class ArenaTests : IDisposable
         s.CallCmdAddSt(-500);
         Assert.Equal((0f, 100f, 0f), (s.m_hp, s.m_mp, s.m_st));
         C<PlayerControl>(p).CallCmdAddSomeSt(500);
-        Assert.Equal(100f, s.m_st);
+        Assert.Equal(1f, s.m_st);
         s.m_hp = 50;
         w.Net.StopHost();
         Host.Step();
@@ -587,7 +588,9 @@ public class ArenaTests : IDisposable
         Host.Step();
         Assert.Same(far, th.FindClosestEnemyCharacterEnterExit(0));
         th.m_onEnterExit.Insert(0, null);
+        th.m_onEnterExit.Add(null);
         Assert.Same(far, th.FindClosestEnemyCharacterEnterExit(0));
+        Assert.Same(ally, th.FindClosestAnyCharacterEnterExit());
         th.m_onEnterExit.Clear();
         Assert.Null(th.FindClosestEnemyCharacterEnterExit(0));
         Assert.Null(th.FindClosestAnyCharacterEnterExit());

@@ -50,6 +50,11 @@ public class InventoryTests
         InventoryScene.Click(helmet);
         Assert.Equal("Helmet+Helmet image", Children(w.Slots.m_listSlots[1]));
         Assert.Equal("Potion+Potion image", Children(w.Slots.m_listSlots[2]));
+
+        // A second ItemSlots is destroyed and the first stays the bag's slots.
+        new GameObject("More slots").AddComponent<ItemSlots>();
+        Host.Step();
+        Assert.Same(w.Slots, ItemSlots.m_singleton);
     }
 
     [Fact]

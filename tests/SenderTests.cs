@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Networking;
 using Xunit;
 using Sender = NetworkSenderModule.NetworkSenderModule;
 
@@ -50,11 +51,35 @@ public class SenderTests
         Assert.False(Applies(w, false, w.local));
         Assert.False(Applies(w, false, w.remote, "applyOnOtherClients", "applyOnReciever"));
         Assert.True(Applies(w, false, w.local, "applyOnServer"));
-        Assert.False(Applies(w, false, w.remote, "applyOnServer"));
+        Assert.True(Applies(w, false, w.remote, "applyOnServer"));
+        Assert.False(Applies(w, false, w.remote, "applyOnRecieverWithServer"));
         Assert.True(Applies(w, false, w.local, "applyOnRecieverWithServer"));
         Assert.True(Applies(w, false, w.remote, "applyOnOtherClientsAndServer"));
         w.usage.m_target = w.local;
         Assert.False(Applies(w, false, w.local, "applyOnServer"));
         Assert.True(Applies(w, false, w.local, "applyOnServer", "applyOnSelfThroughServer"));
+    }
+
+    [Fact]
+    public void NegativeLogicOnAPlainClientKeepsItsReceiverAndClientsRules()
+    {
+        // A client with no server here; the Rpc arrives as the server sends it.
+        Host.Reset();
+        new GameObject("NetworkManager").AddComponent<NetworkManager>().StartClient();
+        GameObject me = new GameObject("ClientPlayer"), other = new GameObject("OtherPlayer"), cube = new GameObject("Cube");
+        me.AddComponent<NetworkIdentity>().isLocalPlayer = true;
+        Sender sender = me.AddComponent<Sender>();
+        cube.AddComponent<NetworkIdentity>();
+        cube.AddComponent<MeshRenderer>().sharedMaterial = new Material("Default");
+        Host.Step();
+        Color Rpc(bool isForClients, bool isForReciever, GameObject receiver, Color color)
+        {
+            sender.RpcSendTargetToClient(false, false, isForClients, false, isForReciever, false, false, receiver, cube, color);
+            return cube.GetComponent<MeshRenderer>().materials[0].color;
+        }
+        Assert.Equal(Color.red, Rpc(false, true, me, Color.red));
+        Assert.Equal(Color.blue, Rpc(true, false, other, Color.blue));
+        Assert.Equal(Color.blue, Rpc(false, false, other, Color.green));
+        Assert.Equal(Color.blue, Rpc(true, false, me, Color.green));
     }
 }

@@ -166,11 +166,12 @@ namespace NetworkSenderModule {
                     return;
                 if (!isForClientsWithServer && !isForRecieverWithServer && !isForReciever && reciever == m_singleton.gameObject && !isForServer)
                     return;
-                if (!isForClientsWithServer && !isForRecieverWithServer && reciever == m_singleton.gameObject && !isForServer)
+                if (!isForClientsWithServer && !isForRecieverWithServer && reciever == m_singleton.gameObject && !isForServer && isServer)
                     return;
-                // Unless isForClientsWithServer is set, this cancels on every machine that is not
-                // the receiver when the target is not its local player.
-                if (!isForClientsWithServer && !target.GetComponent<NetworkIdentity>().isLocalPlayer && reciever != m_singleton.gameObject)
+                // On the server, when it is not the receiver and the target is not its local player,
+                // this cancels unless isForServer or isForClientsWithServer is set; plain clients are
+                // left to the next rule.
+                if (!isForClientsWithServer && !isForServer && !target.GetComponent<NetworkIdentity>().isLocalPlayer && reciever != m_singleton.gameObject && isServer)
                     return;
                 if (!isForClientsWithServer && !isForClients && !target.GetComponent<NetworkIdentity>().isLocalPlayer && !isServer && reciever != m_singleton.gameObject)
                     return;
