@@ -26,7 +26,7 @@ public class AutomoveModule : MonoBehaviour
             if (m_isLocal)
             {
                 // Local mode maps x to forward, y to up and z to right, not to the matching axes.
-                transform.localPosition += (transform.forward * m_axisTranslateValue.x + transform.up * m_axisTranslateValue.y + transform.right * m_axisTranslateValue.z) * Time.deltaTime;
+                transform.position += (transform.forward * m_axisTranslateValue.x + transform.up * m_axisTranslateValue.y + transform.right * m_axisTranslateValue.z) * Time.deltaTime;
             }
             else
             {

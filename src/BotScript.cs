@@ -150,10 +150,11 @@ public partial class BotScript : NetworkBehaviour {
 
         if (m_target) {
             ProcessAttacking();
-            if (isCanStopAttackAnimation) {
-                m_moduleAnimator.CallCmdSetAttackSkeletonAnimation(false);
-                isCanStopAttackAnimation = false;
-            }
+        }
+        // Checked with or without a target, so a swing is ended even when the target is lost.
+        if (isCanStopAttackAnimation) {
+            m_moduleAnimator.CallCmdSetAttackSkeletonAnimation(false);
+            isCanStopAttackAnimation = false;
         }
 
         if (m_target) {

@@ -16,6 +16,7 @@ public class ItemBag : MonoBehaviour
         if (m_singleton != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         m_singleton = this;
     }

@@ -43,11 +43,11 @@ public partial class PlayerUI : MonoBehaviour
     /// </summary>
     void StartRecievingData()
     {
+        //Машем флагом
+        isMustUpdate = true;
         //Если ещё не запущена корутина
         if (!isRecievingDataCoroutineRunned)
         {
-            //Машем флагом
-            isMustUpdate = true;
             //Запускаем корутину
             StartCoroutine(ScoreUpdate());
         }
@@ -78,7 +78,7 @@ public partial class PlayerUI : MonoBehaviour
         }
 
         // Runs only after the loop exits, up to a second after Tab is released; a press in that
-        // window restarts nothing because the flag is still set.
+        // window sets isMustUpdate again, so this coroutine keeps updating.
         isRecievingDataCoroutineRunned = false;
     }
 

@@ -81,7 +81,7 @@ using UnityEngine;
     void OnTriggerExit(Collider other) {
         if (m_isLeaveClear && 
             !object.ReferenceEquals(gameObject, 
-            (other.gameObject && Conditions())))
+            other.gameObject) && Conditions())
             foreach (var catched in m_catchList.ToArray()) {
                 if (catched.FindCatched(other.gameObject)) {
                     catched.isMustRemoveImmediatly = true;

@@ -267,11 +267,11 @@ public class LibraryTests
         Host.Reset();
         Transform cam = new GameObject("Cam").transform;
         GameObject player = At("Player", 1, 0, 1);
-        MyLib.Camera.Manip3D(cam, player, 5, 2, 0.5f, 10);
+        MyLib.Camera.Manip3D(cam, ref player, 5, 2, 0.5f, 10);
         Near(new Vector3(1, 2, -4), cam.position);
         Input.SetKey(KeyCode.W, true);
         Input.SetKey(KeyCode.E, true);
-        MyLib.Camera.Manip3D(cam, player, 5, 2, 0.5f, 10);
+        MyLib.Camera.Manip3D(cam, ref player, 5, 2, 0.5f, 10);
         Near(new Vector3(1, 2, -3.5f), cam.position);
         Assert.Equal(10f, cam.eulerAngles.y, 3);
         Input.SetKey(KeyCode.W, false);
@@ -280,14 +280,15 @@ public class LibraryTests
         // With a parent, or with nothing to follow, there is no snap: only the keys move it.
         Input.SetKey(KeyCode.D, true);
         Vector3 before = cam.position;
-        MyLib.Camera.Manip3D(cam, null, 5, 2, 0.5f, 10);
+        GameObject none = null;
+        MyLib.Camera.Manip3D(cam, ref none, 5, 2, 0.5f, 10);
         Vector3 step = cam.position - before;
         Near(new Vector3(0.4924f, 0, -0.0868f), step);
         cam.SetParent(player.transform, true);
         Input.SetKey(KeyCode.D, false);
         Input.SetKey(KeyCode.Q, true);
         before = cam.position;
-        MyLib.Camera.Manip3D(cam, player, 5, 2, 0.5f, 10);
+        MyLib.Camera.Manip3D(cam, ref player, 5, 2, 0.5f, 10);
         Near(before, cam.position);
         Near(Vector3.forward, cam.forward);
     }

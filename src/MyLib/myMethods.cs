@@ -554,7 +554,7 @@ namespace MyLib
     }
     class Camera
     {
-        public static void Manip3D(Transform _curCamT, GameObject _objToStick, float _distance, float _defHeight, float _mvSpeed, float _rSpeed )
+        public static void Manip3D(Transform _curCamT, ref GameObject _objToStick, float _distance, float _defHeight, float _mvSpeed, float _rSpeed )
         {
             // Snaps the camera behind the object's yaw at the height offset, but only while the
             // camera has no parent.
@@ -565,7 +565,7 @@ namespace MyLib
 
             if (Input.GetMouseButtonDown(1))
             {
-                // Clears only the local copy, so the caller's reference stays as it was.
+                // Clears the caller's reference, so later calls no longer snap to the object.
                 _objToStick = null;
             }
             // Moves are per call, not scaled by frame time.
