@@ -79,7 +79,7 @@ public class Test2DMove : MonoBehaviour
         if (Mathf.Abs(h) > 0.1f && Mathf.Abs(v) > 0.1f)
         {
             // Speeds are scaled by the fixed physics step, not by frame time, so the velocity (2.82
-            // per second straight) is the same at any frame rate.
+            // per second straight with the default 0.02 s step) is the same at any frame rate.
             m_rig.velocity = new Vector3(h * Time.fixedDeltaTime * X_SPEED, v * Time.fixedDeltaTime * Y_SPEED, 0);
         }
         else
