@@ -261,7 +261,7 @@ public class MoveFromEdgeH : BaseInfluenceScript
 
     IEnumerator f_MovingToTarget()
     {
-        transform.LookAt(new Vector3(0,0,0));
+        transform.LookAt(Vector3.zero);
         // Pitch is zeroed so the body stays upright while turning toward origin.
         transform.eulerAngles = new Vector3(0, transform.eulerAngles.y, transform.eulerAngles.z);
         direction = -transform.position;

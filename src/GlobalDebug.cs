@@ -24,8 +24,8 @@ public class GlobalDebug : NetworkBehaviour
     private void UNetVersion() { }
     public override bool OnSerialize(NetworkWriter writer, bool forceAll)
     {
-         // new bool() is false, reporting that no state was written.
-         return new bool();
+         // Reports that no state was written.
+         return false;
     }
     public override void OnDeserialize(NetworkReader reader, bool initialState) { }
     #endregion

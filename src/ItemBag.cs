@@ -50,8 +50,8 @@ public class ItemBag : MonoBehaviour
     /// </summary>
     public void TryToDropItemFromBag(Transform slotTransform)
     {
-        Transform item = slotTransform.GetChild(0) as Transform;
-        Transform img = slotTransform.GetChild(1) as Transform;
+        Transform item = slotTransform.GetChild(0);
+        Transform img = slotTransform.GetChild(1);
         // The image moves under the item before the item leaves, so the slot ends with no children
         // and counts as free again.
         img.SetParent(item);

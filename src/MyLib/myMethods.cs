@@ -390,8 +390,7 @@ namespace MyLib
             // rotation.
             Vector3 dir = pointToRotate - _pos;
             Quaternion rot = Quaternion.LookRotation(dir);
-            var res = thisTransform.localRotation;
-            return Quaternion.Slerp(res, rot, Time.deltaTime * speed);
+            return Quaternion.Slerp(thisTransform.localRotation, rot, Time.deltaTime * speed);
         }
     }
 
@@ -409,7 +408,7 @@ namespace MyLib
         public static void RbMoveToCntrWrldMapTfELookAt(ref Rigidbody _rb, ref Transform _transform, float _mvSpeed)
         {
             // Faces the world origin, then clears pitch so only yaw and roll are kept.
-            _transform.LookAt(new Vector3(0, 0, 0));
+            _transform.LookAt(Vector3.zero);
             _transform.eulerAngles = new Vector3(0, _transform.eulerAngles.y, _transform.eulerAngles.z);
             Vector3 _dir = -_transform.position;
             _rb.AddForce(_dir.normalized * _mvSpeed, ForceMode.VelocityChange);
@@ -444,8 +443,7 @@ namespace MyLib
             // within this call.
             Vector3 targetPos = Direction.ZerosY(_target - _transform.position);
             Quaternion newRotation = Quaternion.LookRotation(targetPos);
-            var res = _transform.localRotation;
-            _transform.rotation = Quaternion.Slerp(res, newRotation, _rSpeed);
+            _transform.rotation = Quaternion.Slerp(_transform.localRotation, newRotation, _rSpeed);
         }
 
 
