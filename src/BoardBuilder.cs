@@ -96,28 +96,28 @@ public partial class BoardBuilder : MonoBehaviour
     /// </summary>
     List<GameObject> InitByArea(GameObject area, int count)
     {
-        List<GameObject> leftList = new List<GameObject>();
+        List<GameObject> listColumn = new List<GameObject>();
 
         GameObject Record = Instantiate(m_record, area.transform);
 
         //Создаём колонки
         for (int i = 0; i < count; i++)
         {
-            leftList.Add(Instantiate(m_column, Record.transform));
+            listColumn.Add(Instantiate(m_column, Record.transform));
         }
 
         //Таблица генерится адекватно-нет. Нарисовали "Player"
-        GameObject tempPlayer = Instantiate(m_text, leftList[0].transform);
+        GameObject tempPlayer = Instantiate(m_text, listColumn[0].transform);
         tempPlayer.GetComponent<Text>().text = "Player";
 
         //Рисуем нужную колонку картинок
         for (int i = 0; i < count - 1; i++)
         {
-            GameObject tempImg = Instantiate(m_image, leftList[i + 1].transform);
+            GameObject tempImg = Instantiate(m_image, listColumn[i + 1].transform);
             tempImg.GetComponentInChildren<Image>(true).sprite = m_images[i];
         }
 
-        return leftList;
+        return listColumn;
     }
 
     /// <summary>

@@ -158,18 +158,18 @@ public partial class BotScript : NetworkBehaviour {
         }
 
         if (m_target) {
-            float tempFlooDifference;
+            float tempFloorDifference;
             // Jumps only when the target is at least 1 unit higher; strength is fixed, not scaled
             // by the height gap.
             if (m_target.transform.position.y - transform.position.y >= 1) {
-                tempFlooDifference = 1;
+                tempFloorDifference = 1;
                 if (isGrounded && !isJumpOnCooldown && isCanHitJump) {
-                    if (tempFlooDifference >= Mathf.Epsilon) {
+                    if (tempFloorDifference >= Mathf.Epsilon) {
                         if (m_characterStats.m_st >= m_characterStats.m_JumpSTConsumption) {
                             // Cooldown is set before the 3 s reset coroutine starts, so a second
                             // jump can't start in the same window.
                             isJumpOnCooldown = true;
-                            m_moduleMovePlayer.Jump(tempFlooDifference * m_characterStats.m_jumpStrength);
+                            m_moduleMovePlayer.Jump(tempFloorDifference * m_characterStats.m_jumpStrength);
                             m_characterStats.m_st -= m_characterStats.m_JumpSTConsumption;
                             StartCoroutine(SetBoolToCustomCoroutine(
                                 x => isJumpOnCooldown = x,

@@ -79,8 +79,8 @@ public partial class ModuleParticleSystem : NetworkBehaviour
     {
         // NetworkServer.Spawn only works on an active server, and the prefab must be registered
         // for clients to create it.
-        GameObject bloodBow = Instantiate(m_bloodBlowPrefab, where, rotation);
-        NetworkServer.Spawn(bloodBow);
+        GameObject bloodBlow = Instantiate(m_bloodBlowPrefab, where, rotation);
+        NetworkServer.Spawn(bloodBlow);
     }
 
 }

@@ -205,7 +205,7 @@ namespace MyLib
         /// Destroyed entries compare equal to null and are skipped.
         /// </summary>
         public static GameObject GetTargMinDistList(GameObject This, List<GameObject> listTargets, float distanceFloor) {
-            var minSqrDist = Mathf.Infinity;
+            var minDistance = Mathf.Infinity;
             GameObject target = null;
             if (listTargets.Count > 0)
             {
@@ -217,9 +217,9 @@ namespace MyLib
                         var curDistance = diff.magnitude;
                         // Passes only when the current distance is no larger than both the limit
                         // and the best so far. Equal distances replace the earlier pick.
-                        if (Mathf.Min(curDistance, distanceFloor, minSqrDist) == curDistance)
+                        if (Mathf.Min(curDistance, distanceFloor, minDistance) == curDistance)
                         {
-                            minSqrDist = curDistance;
+                            minDistance = curDistance;
                             target = go;
                         }
                     }
